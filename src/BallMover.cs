@@ -50,7 +50,7 @@ public class BallMover : MonoBehaviour
                     // gives overshoot 0.3, so the step becomes -0.1 and the ball lands at 4.7.
                     speedX = Mathf.Abs(wallCoordinates) - overShot - posX;
                 } else {
-                    speedX = Mathf.Abs(wallCoordinates) - overShot + posX;
+                    speedX = -(Mathf.Abs(wallCoordinates) - overShot) - posX;
                 }
                 // cos(PI - a) = -cos(a), so the horizontal direction flips from the next frame on
                 // while the vertical speed stays the same.
@@ -155,12 +155,12 @@ public class BallMover : MonoBehaviour
     {
         switch (mainScript.currentBall.getBallColor()) 
         {
-            case (int) MainGame.ballColorEnum.bomb:
+            case (int) MainGame.ballColors.aoe:
                 destructorScript.destroyAdjacent(indexRow, indexColumn);
                 destructorScript.calculateCollapses();
                 break;
 
-            case (int) MainGame.ballColorEnum.shotgun:
+            case (int) MainGame.ballColors.shotgun:
                 destructorScript.destroyBallAtPosition(indexRow, indexColumn);
                 
                 // Collapses are computed only when a contacted ball was also destroyed.
@@ -174,12 +174,12 @@ public class BallMover : MonoBehaviour
                 mainScript.shotgunBallList[mainScript.currentShotgunIndex] = null;
                 break;
 
-            case (int) MainGame.ballColorEnum.rowKiller:
+            case (int) MainGame.ballColors.rowkill:
                 destructorScript.destroyRow(indexRow);
                 destructorScript.calculateCollapses();
                 break;
 
-            case (int) MainGame.ballColorEnum.special:
+            case (int) MainGame.ballColors.storm:
                 destructorScript.destroyBallAtPosition(indexRow, indexColumn);
                 destructorScript.destroyRandom();
                 destructorScript.calculateCollapses();
@@ -211,7 +211,7 @@ public class BallMover : MonoBehaviour
                 }
                 break;
 
-            case (int) MainGame.ballColorEnum.paint:
+            case (int) MainGame.ballColors.paint:
                 destructorScript.paintAdjacent(indexRow, indexColumn);
                 checkIfLastRowOccupied();
                 break;

@@ -50,7 +50,7 @@ public class BallShooter : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Input is ignored while a ball is in flight or the game is not in the Playing state.
-		if(!mainScript.ballIsMoving && mainScript.gameState == MainGame.GameState.Playing) {
+		if(!mainScript.ballIsMoving && mainScript.gameState == MainGame.gameStateEnum.play) {
 			if(Input.GetMouseButtonDown(0)) {
 				RaycastHit2D startTouchHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero, Mathf.Infinity, clickZonesLayerMask);
 				if( startTouchHit.collider != null ) {
@@ -97,7 +97,7 @@ public class BallShooter : MonoBehaviour {
 	}
 
 	void shootBall() {
-		if(mainScript.gameState == MainGame.GameState.Playing) {
+		if(mainScript.gameState == MainGame.gameStateEnum.play) {
 
 			// Colour 10 is treated as the spread ball: it fires three balls instead of one.
 			if(mainScript.futureBall.getBallColor() != 10) {
