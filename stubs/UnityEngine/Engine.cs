@@ -27,10 +27,14 @@ namespace UnityEngine
 		/// <summary>Forgets every object and all state, for a fresh start (the tests call it).</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); invokes.Clear(); destroys.Clear();
 			Time.time = 0; Time.deltaTime = 0; QuitRequested = false;
 			Input.Reset(); Physics2D.Reset(); SceneManager.Reset(); Microphone.level = 0;
 		}
+
+		/// <summary>The scene's top objects, active or not (for the host).</summary>
+		public static List<GameObject> Roots() { return objects.Where(g => g.Live && g.transform.parent == null).ToList(); }
 
 		/// <summary>Builds objects as a scene file would: their Awake and OnEnable run once the builder is done.</summary>
 		public static void Build(Action builder)
@@ -183,8 +187,9 @@ namespace UnityEngine
 			MethodInfo m = Method(target.GetType(), name, 1);
 			if (m == null || arg == null && m.GetParameters()[0].ParameterType.IsValueType) m = Method(target.GetType(), name, 0) ?? m;
 			if (m == null) return;
+			// As in Unity, an exception in a script is logged and the frame goes on.
 			try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + target.GetType().Name + "." + name + ")"); }
 		}
 
 		// ---- Instantiate ----
