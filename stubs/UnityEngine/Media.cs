@@ -89,17 +89,14 @@ namespace UnityEngine
 		public float startSize = 1, startSpeed = 5, startLifetime = 5, gravityModifier;
 		public bool enableEmission = true;
 		public Color startColor = Color.white;
-		[NonSerialized] float started = float.NaN;
+		[NonSerialized] float started = Time.time;
+		[NonSerialized] bool stopped;
 
-		public void Play() { started = Time.time; }
-		public void Stop() { started = float.NaN; }
+		public void Play() { started = Time.time; stopped = false; }
+		public void Stop() { stopped = true; }
 		public bool isPlaying { get { return IsAlive(); } }
 		/// <summary>False once its duration has passed since it started (it starts when it comes into the scene).</summary>
-		public bool IsAlive()
-		{
-			if (float.IsNaN(started)) started = Time.time;
-			return loop || Time.time - started < duration;
-		}
+		public bool IsAlive() { return !stopped && (loop || Time.time - started < duration); }
 	}
 
 	public class Sprite : Object
