@@ -47,7 +47,7 @@ public class Hero_Script : MonoBehaviour {
                 }
                 else
                 {
-                    
+                    actualExp = exp2;
                     sliderBar.value = exp2;
                 
                     animationBar = false;

@@ -160,7 +160,7 @@ public class Menu_Script : MonoBehaviour {
                     try
                     {
                         float speedReadSpeed = float.Parse(value);
-                        Data.getCurrentAccount().settingsGame.setSpeadReaderSpeed(speedReadSpeed, Data.getCurrentUser());
+                        Data.getCurrentAccount().settingsGame.setSpeadReaderSpeed(speedReadSpeed / 1000, Data.getCurrentUser());
                     }
                     catch (System.Exception) { }
                     break;
@@ -169,7 +169,7 @@ public class Menu_Script : MonoBehaviour {
                     {
                         float speedTachisSpeed = float.Parse(value);
                         if (speedTachisSpeed >= 2)
-                            Data.getCurrentAccount().settingsGame.setTachistoscopeSpeed(speedTachisSpeed, Data.getCurrentUser());
+                            Data.getCurrentAccount().settingsGame.setTachistoscopeSpeed(speedTachisSpeed / 1000, Data.getCurrentUser());
                     }
                     catch (System.Exception) { }
                     break;

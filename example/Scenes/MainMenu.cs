@@ -18,10 +18,10 @@ public static partial class Scenes
 		GameObject camera = Make.Obj("Main Camera", null, "MainCamera");
 		camera.AddComponent<Camera>();
 		MainCamera_Script pets = camera.AddComponent<MainCamera_Script>();
-		pets.Egg1 = Make.Model("Egg1"); pets.Egg2 = Make.Model("Egg2"); pets.Egg3 = Make.Model("Egg3");
-		pets.Monster1a = Make.Model("Monster1a"); pets.Monster2a = Make.Model("Monster2a"); pets.Monster3a = Make.Model("Monster3a");
-		pets.Monster1b = Make.Model("Monster1b"); pets.Monster2b = Make.Model("Monster2b"); pets.Monster3b = Make.Model("Monster3b");
-		pets.Monster1c = Make.Model("Monster1c"); pets.Monster2c = Make.Model("Monster2c"); pets.Monster3c = Make.Model("Monster3c");
+		pets.Egg1 = Pet("Egg1"); pets.Egg2 = Pet("Egg2"); pets.Egg3 = Pet("Egg3");
+		pets.Monster1a = Pet("Monster1a"); pets.Monster2a = Pet("Monster2a"); pets.Monster3a = Pet("Monster3a");
+		pets.Monster1b = Pet("Monster1b"); pets.Monster2b = Pet("Monster2b"); pets.Monster3b = Pet("Monster3b");
+		pets.Monster1c = Pet("Monster1c"); pets.Monster2c = Pet("Monster2c"); pets.Monster3c = Pet("Monster3c");
 
 		CanvasController canvases = Make.Obj("CanvasController").AddComponent<CanvasController>();
 
@@ -117,6 +117,14 @@ public static partial class Scenes
 		return root;
 	}
 
+	/// <summary>A blank pet or evolution picture with its name on a label, so that show tells which one is on screen.</summary>
+	static GameObject Pet(string name)
+	{
+		GameObject pet = Make.Model(name);
+		Make.Label("Name", pet, name);
+		return pet;
+	}
+
 	static GameObject Menu(GameObject camera)
 	{
 		GameObject menu = Make.Ui("Menu");
@@ -145,9 +153,9 @@ public static partial class Scenes
 		script.PointEgg = Make.Obj("PointEgg", hero);
 		script.ParticleExpEffect = Make.Obj("ParticleExpEffect", hero);
 		script.ParticleExpEffect.AddComponent<ParticleSystem>().loop = true;
-		script.Evolution1Egg = Make.Model("Evolution1Egg"); script.Evolution1ab = Make.Model("Evolution1ab"); script.Evolution1bc = Make.Model("Evolution1bc");
-		script.Evolution2Egg = Make.Model("Evolution2Egg"); script.Evolution2ab = Make.Model("Evolution2ab"); script.Evolution2bc = Make.Model("Evolution2bc");
-		script.Evolution3Egg = Make.Model("Evolution3Egg"); script.Evolution3ab = Make.Model("Evolution3ab"); script.Evolution3bc = Make.Model("Evolution3bc");
+		script.Evolution1Egg = Pet("Evolution1Egg"); script.Evolution1ab = Pet("Evolution1ab"); script.Evolution1bc = Pet("Evolution1bc");
+		script.Evolution2Egg = Pet("Evolution2Egg"); script.Evolution2ab = Pet("Evolution2ab"); script.Evolution2bc = Pet("Evolution2bc");
+		script.Evolution3Egg = Pet("Evolution3Egg"); script.Evolution3ab = Pet("Evolution3ab"); script.Evolution3bc = Pet("Evolution3bc");
 		script.SfxPowerUpunlocked = Make.Clip("PowerUpunlocked");
 		script.SfxLvlUp = Make.Clip("LvlUp");
 		script.SfxMonsterEvolution = Make.Clip("MonsterEvolution");
