@@ -441,6 +441,7 @@ public class MainCameraSpeedReader_Script : MonoBehaviour
 		//Incremento contatori servizio della conclusione del gioco
 		countCorrectSentence ++;
 		nLastCorrectSentence ++;
+		nLastErrorSentence = 0;
 
 		//Ogni tre frasi consecutive esatte aumenta la velocità
 		if( nLastCorrectSentence % 3 == 0 && speed > 0.0035f )
@@ -466,6 +467,7 @@ public class MainCameraSpeedReader_Script : MonoBehaviour
 		//Incremento contatori servizio della conclusione del gioco
 		nLastErrorSentence++;
 		countErrorSentence++;
+		nLastCorrectSentence = 0;
 
 		//Ogni tre frasi sbagliate diminuisce la velocità
 		if( nLastErrorSentence % 3 == 0 )
@@ -500,10 +502,10 @@ public class MainCameraSpeedReader_Script : MonoBehaviour
 		GameObject feedbackTemp = (GameObject)Instantiate(FeedbackScreen, new Vector3(0,0,0), Quaternion.identity);
 
 		//Scelgo cosa commentare e con quante stelle in base al reultato
-		if(countCorrectSentence <= (countCorrectSentence+countErrorSentence)/10*3){
+		if(countCorrectSentence <= (countCorrectSentence+countErrorSentence)/10f*3){
 			feedbackTemp.GetComponent<FeedbackScreen_Script>().SetCommentText("Quasi");
 			feedbackTemp.GetComponent<FeedbackScreen_Script>().ActiveStar(1);
-		}else if(countCorrectSentence >= (countCorrectSentence+countErrorSentence)/10*9){
+		}else if(countCorrectSentence >= (countCorrectSentence+countErrorSentence)/10f*9){
 			feedbackTemp.GetComponent<FeedbackScreen_Script>().SetCommentText("Grande");
 			feedbackTemp.GetComponent<FeedbackScreen_Script>().ActiveStar(3);
 		}else{
