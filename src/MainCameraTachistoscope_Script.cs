@@ -375,7 +375,7 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
     /// player confirming the answer.
     /// </summary>
     public bool FinishKeyboard() {
-        InputField myInputField = InputField.GetComponent<InputField>();
+        InputField myInputField = InputWordBox.GetComponent<InputField>();
         if (myInputField.text.Contains('\n')) {
             myInputField.text.Remove(myInputField.text.IndexOf('\n'), 1);
             return true;
@@ -819,15 +819,14 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
 
     private void GenerateFeedback() {
         GameObject temp = (GameObject)Instantiate(FeedbackScreen, new Vector3(0, 0, 0), Quaternion.identity);
-        // Integer division sets the star thresholds. For 40 answers, 12 or fewer correct gives one
-        // star, 36 or more gives three, and anything in between gives two. With fewer than 10
-        // answers both thresholds are 0.
-        if (countCorrectWord <= ((countCorrectWord + countErrorWord) / 10) * 3) {
+        // One star at 30% correct or less, three at 90% or more, two in between. For 40 answers,
+        // 12 or fewer correct gives one star, 36 or more gives three.
+        if (countCorrectWord * 10 <= (countCorrectWord + countErrorWord) * 3) {
             temp.GetComponent<FeedbackScreen_Script>().SetCommentText("Quasi");
             temp.GetComponent<FeedbackScreen_Script>().ActiveStar(1);
         }
         else {
-            if (countCorrectWord >= ((countCorrectWord + countErrorWord) / 10) * 9) {
+            if (countCorrectWord * 10 >= (countCorrectWord + countErrorWord) * 9) {
                 temp.GetComponent<FeedbackScreen_Script>().SetCommentText("Grande");
                 temp.GetComponent<FeedbackScreen_Script>().ActiveStar(3);
             }

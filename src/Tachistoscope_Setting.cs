@@ -269,7 +269,7 @@ public class Tachistoscope_Setting : MonoBehaviour
 	public bool FinishKeyboard()
 	{
 
-		InputField variable = InputField.GetComponent<InputField>();
+		InputField variable = InputWordBox.GetComponent<InputField>();
 
 		//definisco a capo con '\n'
 		//se c'è '\n'
