@@ -15,6 +15,10 @@ public class Tutor_Script : MonoBehaviour {
 
 	public GameObject ButtonTutor;
 
+	//Server SMTP per l'invio delle statistiche
+	public string smtpHost="smtp.gmail.com";
+	public int smtpPort=587;
+
 	GameObject scrollBox;
 
 	Account accountUser;
@@ -231,8 +235,11 @@ public class Tutor_Script : MonoBehaviour {
 						colorEnd=d.colorNum;
 					}
 					else {
-						line +=  date + ";" + listName + ";" + numSession + ";" + win + ";" + loses + ";" + sInit + ";" + sEnd + ";" + nSpaceInit + ";" + nSpaceEnd + ";" + colorInit + ";" + colorEnd + ";";
-						numSession++;
+						if(loses>0 || win>0) {
+							line +=  date + ";" + listName + ";" + numSession + ";" + win + ";" + loses + ";" + sInit + ";" + sEnd + ";" + nSpaceInit + ";" + nSpaceEnd + ";" + colorInit + ";" + colorEnd + ";";
+						}
+						//Le sessioni lasciate senza risposte non hanno righe nel file
+						numSession=d.nSession;
 						date=DateTime.Now;
 						listName=string.Empty;
 						win=0;
@@ -321,7 +328,6 @@ public class Tutor_Script : MonoBehaviour {
 						}
 						if(init) {
 							sInit=d.speed;
-							nChar=d.nCharSentence;
 							date=d.date;
 							init=false;
 						}
@@ -331,10 +337,13 @@ public class Tutor_Script : MonoBehaviour {
 					}
 					else {
 
-						nChar=nChar/(win+loses);
+						if(loses>0 || win>0) {
+							nChar=nChar/(win+loses);
 
-						line += date + ";" + numSession + ";" + win + ";" + loses + ";" + sInit + ";" + sEnd + ";" + nChar + ";";
-						numSession++;
+							line += date + ";" + numSession + ";" + win + ";" + loses + ";" + sInit + ";" + sEnd + ";" + nChar + ";";
+						}
+						//Le sessioni lasciate senza risposte non hanno righe nel file
+						numSession=d.nSession;
 						date=DateTime.Now;
 						win=0;
 						loses=0;
@@ -350,7 +359,6 @@ public class Tutor_Script : MonoBehaviour {
 						}
 						
 						sInit=d.speed;
-						nChar=d.nCharSentence;
 						date=d.date;
 						init=false;
 						
@@ -451,8 +459,10 @@ public class Tutor_Script : MonoBehaviour {
 			
 			string path=u + "Tachistoscope.csv";
 			List<string> lines=new List<string>();
+			Account account=new Account();
+			account.ReadAccount(u);
 
-			lines.Add ("Utente:;" + accountUser.user + ";" + accountUser.nameAndSurname);
+			lines.Add ("Utente:;" + u + ";" + account.nameAndSurname);
 			lines.Add (" ");
 			lines.Add ("Data;lista;corretta;velocità;n space;colore;parola;n sessione");
 
@@ -476,8 +486,10 @@ public class Tutor_Script : MonoBehaviour {
 			
 			string path=u + "SpeadReader.csv";
 			List<string> lines=new List<string>();
+			Account account=new Account();
+			account.ReadAccount(u);
 			
-			lines.Add ("Utente:;" + accountUser.user + ";" + accountUser.nameAndSurname);
+			lines.Add ("Utente:;" + u + ";" + account.nameAndSurname);
 			lines.Add (" ");
 			lines.Add ("Data;corretta;velocità;n lettere;frase;n sessione");
 			
@@ -557,7 +569,7 @@ public class Tutor_Script : MonoBehaviour {
 	{
 		MailMessage mail =new MailMessage();
 		
-		SmtpClient SmtpServer=new SmtpClient("smtp.gmail.com");
+		SmtpClient SmtpServer=new SmtpClient(smtpHost);
 		
 		mail.From= new MailAddress("library.stats@mail.example");
 		
@@ -571,7 +583,7 @@ public class Tutor_Script : MonoBehaviour {
 		
 		mail.Attachments.Add(a);
 
-		SmtpServer.Port=587;
+		SmtpServer.Port=smtpPort;
 
 		SmtpServer.Credentials=new NetworkCredential("library.stats@mail.example","YOUR_SMTP_PASSWORD") as ICredentialsByHost;
 		
