@@ -45,6 +45,7 @@ public class Login_Script : MonoBehaviour
 
             SfxPlayer.Play(SfxButtonEnterCorrect);
             SceneManager.LoadScene("Tutor");
+            return;
         
         }
         

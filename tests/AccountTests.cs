@@ -106,5 +106,6 @@ public class AccountTests : GameTest
 	{
 		Login("#tutor", "TUTOR_PASSWORD");
 		Assert.Equal("Tutor", Scene());
+		Assert.False(Logged("Username o Password errate"));
 	}
 }
