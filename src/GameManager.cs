@@ -197,11 +197,15 @@ public class GameManager : Singleton< GameManager >
             }
         }
 
-        // All live bullets are removed rather than frozen, so none resume flying after Resume.
+        // All live bullets are removed rather than frozen, so none resume flying after Resume; the
+        // Bullets object itself stays, so the bullets of later freezes are found there too.
         GameObject bullets = GameObject.Find( "Bullets" );
         if ( bullets != null )
         {
-            Destroy( bullets );
+            foreach ( Transform bullet in bullets.transform )
+            {
+                Destroy( bullet.gameObject );
+            }
         }
     }
 
