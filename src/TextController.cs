@@ -59,11 +59,15 @@ public class TextController : MonoBehaviour
             {
                 foreach(string button in entries[_Index].buttons)
                 {
-                    // GetButton here is a hold, not a press. Also, the current text is not hidden
-                    // and the next is not shown on this path.
-                    if(Input.GetButton(button))
+                    // A press, not a hold, moves on: this text goes and the next one shows.
+                    if(Input.GetButtonDown(button))
                     {                        
+                        entries[_Index].text.SetActive(false);
                         _Index++;
+                        if(_Index < entries.Length)
+                        {
+                            entries[_Index].text.SetActive(true);
+                        }
                         _ElapsedTime = 0.0f;
                         break;
                     }

@@ -12,6 +12,7 @@ public static partial class Scenes
 	[Scene("GameBubblePlay")]
 	static void GameBubblePlay()
 	{
+		EveryScene();
 		GameObject camera = Make.Obj("Main Camera", null, "MainCamera");
 		camera.transform.position = new Vector3(0, 5.6f, -10);
 		camera.AddComponent<Camera>().orthographicSize = 7.2f;

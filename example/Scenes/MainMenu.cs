@@ -7,6 +7,7 @@ public static partial class Scenes
 	[Scene("Splash")]
 	static void Splash()
 	{
+		EveryScene();
 		Make.Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
 		Make.Obj("MeatBalls").AddComponent<MeatBalls_Script>();
 		Make.Label("Title", Make.Ui("Canvas"), "MeatBalls");
@@ -15,6 +16,7 @@ public static partial class Scenes
 	[Scene("MainMenu")]
 	static void MainMenu()
 	{
+		EveryScene();
 		GameObject camera = Make.Obj("Main Camera", null, "MainCamera");
 		camera.AddComponent<Camera>();
 		MainCamera_Script pets = camera.AddComponent<MainCamera_Script>();
@@ -41,6 +43,7 @@ public static partial class Scenes
 		Make.Field("InputFieldPassword", canvases.Login);
 		Make.Button("ButtonLogin", canvases.Login, "Entra");
 		Make.Button("ButtonRegister", canvases.Login, "Registrati");
+		LoginPieces(canvases.Login);
 		canvases.Login.SetActive(false);
 
 		canvases.Register = Make.Ui("Register");

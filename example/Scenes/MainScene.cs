@@ -11,6 +11,7 @@ public static partial class Scenes
 	[Scene("MainScene")]
 	static void MainScene()
 	{
+		EveryScene();
 		GameObject camera = Make.Obj("Main Camera", null, "MainCamera");
 		camera.transform.position = new Vector3(0, 0, -10);
 		camera.AddComponent<Camera>().orthographicSize = 8;

@@ -9,6 +9,7 @@ public static partial class Scenes
 	[Scene("SpeedReaderPlay")]
 	static void SpeedReaderPlay()
 	{
+		EveryScene();
 		GameObject camera = Make.Obj("MainCamera", null, "MainCamera");
 		camera.AddComponent<Camera>();
 		MainCameraSpeedReader_Script game = camera.AddComponent<MainCameraSpeedReader_Script>();

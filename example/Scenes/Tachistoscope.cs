@@ -70,6 +70,7 @@ public static partial class Scenes
 	/// <summary>The Canvas both scripts look up: the Text, the Start panel and the Antipanico button.</summary>
 	static GameObject TachistoscopeCanvas(out GameObject start)
 	{
+		EveryScene();
 		GameObject canvas = Make.Ui("Canvas");
 		Make.Label("Text", canvas).enabled = false;
 		start = Make.Ui("Start", canvas);

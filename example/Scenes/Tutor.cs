@@ -10,6 +10,7 @@ public static partial class Scenes
 	[Scene("Tutor")]
 	static void Tutor()
 	{
+		EveryScene();
 		Make.Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
 
 		GameObject canvas = Make.Ui("Canvas");

@@ -7,6 +7,7 @@ public static partial class Scenes
 	[Scene("VolphanteIntro")]
 	static void VolphanteIntro()
 	{
+		EveryScene();
 		Make.Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
 
 		GameObject canvas = Make.Ui("Canvas");
