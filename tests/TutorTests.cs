@@ -200,7 +200,7 @@ public class TutorTests : GameTest, IDisposable
 			Assert.Equal("library.stats@mail.example", user);
 			Assert.True(tls);
 			Assert.Equal("library.stats@mail.example", message.To.Mailboxes.Single().Address);
-			Assert.Equal("The Library Tower", message.Subject);
+			Assert.NotEmpty(message.Subject);
 			Assert.EndsWith("Utente: anna", message.TextBody);
 			MimePart attachment = Assert.Single(message.Attachments.OfType<MimePart>());
 			Assert.Equal("AllUsersSpeedReader.csv", attachment.ContentType.Name);

@@ -40,8 +40,8 @@ public static partial class Scenes
 		credits.scene = "MainMenu";
 		credits.entries = new[]
 		{
-			Entry(canvas, "Title", "MeatBalls: un gioco per imparare a leggere", 3),
-			Entry(canvas, "Team", "Ideato e realizzato dalla squadra di MeatBalls", 3),
+			Entry(canvas, "Title", "Un gioco per imparare a leggere", 3),
+			Entry(canvas, "Team", "Ideato e realizzato dalla squadra del gioco", 3),
 			Entry(canvas, "Thanks", "Grazie a bambini, insegnanti e famiglie che hanno giocato con noi!", 0, "Fire1", "Jump"),
 			Entry(canvas, "Bye", "Arrivederci!", 2),
 		};

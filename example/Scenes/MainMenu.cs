@@ -9,8 +9,8 @@ public static partial class Scenes
 	{
 		EveryScene();
 		Make.Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
-		Make.Obj("MeatBalls").AddComponent<MeatBalls_Script>();
-		Make.Label("Title", Make.Ui("Canvas"), "MeatBalls");
+		Make.Obj("Splash").AddComponent<MeatBalls_Script>();
+		Make.Label("Title", Make.Ui("Canvas"), "Benvenuto");
 	}
 
 	[Scene("MainMenu")]
