@@ -21,12 +21,13 @@ public abstract class GameTest : IDisposable
 		Restart();
 	}
 
-	/// <summary>As a new run of the program: no user logged in.</summary>
+	/// <summary>As a new run of the program: no user logged in (and a repeatable random sequence).</summary>
 	protected static void Restart(string scene = Host.FirstScene)
 	{
 		Data_Script.GetInstance().setCurrentAccount(null);
 		Data_Script.GetInstance().SetOldMonster(null);
 		Data_Script.GetInstance().setIsGameActive(false);
+		UnityEngine.Random.InitState(12345);
 		Host.Start(scene);
 	}
 
