@@ -1,4 +1,4 @@
-// What goes in every scene (the Escape key's ExitFromApp), the pieces of the login that lead to the credits, the
+// What goes in every scene (the Escape key's ExitFromApp), the exercises' feedback screen, the pieces of the login that lead to the credits, the
 // game's credits, the party game's logo, title, team screen and microphone test, and two scene pieces that the
 // game's scripts don't hold (a touch stick and the sound-wave view).
 using System.Globalization;
@@ -13,6 +13,19 @@ public static partial class Scenes
 	static void EveryScene()
 	{
 		Make.Obj("ExitFromApp").AddComponent<ExitFromApp>();
+	}
+
+	/// <summary>The feedback-screen prefab the three exercises show at the end of a round.</summary>
+	static GameObject FeedbackScreen()
+	{
+		GameObject screen = Make.Prefab("FeedbackScreen");
+		screen.AddComponent<RectTransform>();
+		screen.AddComponent<FeedbackScreen_Script>();
+		Make.Label("TextComment", screen);
+		Make.Label("TextRight", screen);
+		Make.Label("TextWrong", screen);
+		for (int n = 1; n <= 3; n++) Make.Picture("Star" + n, screen);
+		return screen;
 	}
 
 	/// <summary>The login's input fields show a mask until their real picture comes; its credits button clicks.</summary>

@@ -27,11 +27,6 @@ public static partial class Scenes
 		game.ButtonAnswer.transform.Find("Answer1").GetComponent<Button>().spriteState = new SpriteState { disabledSprite = Make.Sprite("AnswerRight") };
 		game.ButtonAnswer.transform.Find("Answer4").GetComponent<Button>().spriteState = new SpriteState { disabledSprite = Make.Sprite("AnswerWrong") };
 
-		game.FeedbackScreen = Make.Prefab("FeedbackScreen");
-		game.FeedbackScreen.AddComponent<FeedbackScreen_Script>();
-		Make.Label("TextComment", game.FeedbackScreen);
-		Make.Label("TextRight", game.FeedbackScreen);
-		Make.Label("TextWrong", game.FeedbackScreen);
-		for (int n = 1; n <= 3; n++) Make.Picture("Star" + n, game.FeedbackScreen);
+		game.FeedbackScreen = FeedbackScreen();
 	}
 }

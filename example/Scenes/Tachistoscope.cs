@@ -35,7 +35,7 @@ public static partial class Scenes
 		game.m_CustomButton = lists;
 
 		game.InputField = TachistoscopeAnswerBox();
-		game.FeedbackScreen = TachistoscopeFeedback();
+		game.FeedbackScreen = FeedbackScreen();
 		game.snorlax = TachistoscopePet();
 	}
 
@@ -63,7 +63,7 @@ public static partial class Scenes
 		Make.Button("ButtonStartLessicoElementare", start, "Lessico elementare");
 
 		tuning.InputField = TachistoscopeAnswerBox();
-		tuning.FeedbackScreen = TachistoscopeFeedback();
+		tuning.FeedbackScreen = FeedbackScreen();
 		tuning.snorlax = TachistoscopePet();
 	}
 
@@ -94,19 +94,6 @@ public static partial class Scenes
 		Make.Label("Text", box);
 		box.AddComponent<InputField>();
 		return box;
-	}
-
-	/// <summary>The end of a session: the comment, the counts of right and wrong answers and three stars.</summary>
-	static GameObject TachistoscopeFeedback()
-	{
-		GameObject screen = Make.Prefab("FeedbackScreen");
-		screen.AddComponent<RectTransform>();
-		screen.AddComponent<FeedbackScreen_Script>();
-		Make.Label("TextComment", screen);
-		Make.Label("TextRight", screen);
-		Make.Label("TextWrong", screen);
-		for (int n = 1; n <= 3; n++) Make.Picture("Star" + n, screen);
-		return screen;
 	}
 
 	/// <summary>The pet beside the words, with its bubbles.</summary>

@@ -8,11 +8,10 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public int frequency { get; private set; }
 		internal bool microphone;
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, frequency = frequency, length = (float)lengthSamples / frequency };
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
 		}
 	}
 
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		[NonSerialized] bool playing;
 		[NonSerialized] float startTime;
-		[NonSerialized] public AudioClip lastOneShot;
 
 		void OnEnable() { if (playOnAwake && clip != null) Play(); }
 
@@ -32,7 +30,7 @@ namespace UnityEngine
 		public void Play() { PlayDelayed(0); }
 		public void PlayDelayed(float delay) { playing = true; startTime = Time.time + delay; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public void Pause() { playing = false; }
 		public void Stop() { playing = false; }
 
@@ -64,7 +62,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public float speed = 1;
 		[NonSerialized] Dictionary<string, object> parameters = new Dictionary<string, object>();
 		[NonSerialized] public string state = "";
 
@@ -72,12 +69,8 @@ namespace UnityEngine
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public void SetTrigger(string name) { parameters[name] = true; }
 		public void Rebind() { parameters.Clear(); state = ""; }
 		public void Play(string stateName) { state = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
 	}
 
 	public class ParticleSystem : Component
@@ -88,7 +81,6 @@ namespace UnityEngine
 		public float emissionRate = 10;
 		public float startSize = 1, startSpeed = 5, startLifetime = 5, gravityModifier;
 		public bool enableEmission = true;
-		public Color startColor = Color.white;
 		[NonSerialized] float started = Time.time;
 		[NonSerialized] bool stopped;
 
@@ -109,8 +101,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Behaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
-		public bool flipX;
 		public Bounds bounds { get { Vector3 s = transform.lossyScale; Vector3 size = sprite == null ? Vector3.zero : sprite.bounds.size; return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0)); } }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public bool isKinematic;
 		public float mass = 1;
-		public float gravityScale = 1;
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{

@@ -9,13 +9,11 @@ namespace UnityEngine.UI
 {
 	public class Graphic : MonoBehaviour
 	{
-		public Color color = Color.white;
 	}
 
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : Graphic
@@ -25,16 +23,15 @@ namespace UnityEngine.UI
 
 	public struct SpriteState
 	{
-		public Sprite highlightedSprite, pressedSprite, disabledSprite;
+		public Sprite disabledSprite;
 	}
 
 	public class Selectable : MonoBehaviour
 	{
 		public bool interactable = true;
 		public SpriteState spriteState;
-		public static Selectable selected;
 		public Image image { get { return GetComponent<Image>(); } }
-		public void Select() { selected = this; }
+		public void Select() { }
 	}
 
 	public class Button : Selectable { }
