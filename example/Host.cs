@@ -114,15 +114,18 @@ public static class Host
 		if (type == typeof(GameObject)) return Find(arg);
 		if (typeof(Component).IsAssignableFrom(type)) return Find(arg).GetComponent(type);
 		if (type.IsEnum) return Enum.Parse(type, arg);
+		if (type == typeof(Vector2)) { string[] xy = arg.Split(','); return new Vector2(Number(xy[0]), Number(xy[1])); }
 		return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The active scene and each active Text, by path, so a person can read the screen.</summary>
+	/// <summary>The active scene, each active Text and each locked Button, by path, so a person can read the screen.</summary>
 	public static void Show()
 	{
 		Print("Scene: " + SceneManager.GetActiveScene().name);
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
 			if (t.enabled && t.text != "") Print("  " + PathOf(t.transform) + ": " + t.text.Replace("\n", "\\n"));
+		foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>())
+			if (!b.interactable) Print("  " + PathOf(b.transform) + ": (locked)");
 	}
 
 	public static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
