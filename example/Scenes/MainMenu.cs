@@ -43,6 +43,7 @@ public static partial class Scenes
 		Make.Field("InputFieldPassword", canvases.Login);
 		Make.Button("ButtonLogin", canvases.Login, "Entra");
 		Make.Button("ButtonRegister", canvases.Login, "Registrati");
+		Make.Button("ButtonCreateList", canvases.Login, "Crea una lista");
 		LoginPieces(canvases.Login);
 		canvases.Login.SetActive(false);
 
