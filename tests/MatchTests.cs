@@ -1,4 +1,4 @@
-// The party game's match (MainScene): moving, shooting, the end, the power-up and the beam, the one-way platform.
+// The party game's match (MainScene): moving, jumping and landing, shooting, the end, the power-up and the beam, the one-way platform.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -28,9 +28,10 @@ public class MatchTests : GameTest
 	{
 		Load();
 		Run("axis P1_Horizontal -1", "wait 0.5");
-		Assert.Equal(-5, Of<Rigidbody2D>(1).velocity.x, 3);
+		// The players' drag takes a little off MaxSpeed after each push.
+		Assert.InRange(Of<Rigidbody2D>(1).velocity.x, -5, -4.5f);
 		Assert.True(P(1).transform.right.x < 0);
-		Assert.Equal(5, Anim(1).GetFloat("Speed"), 3);
+		Assert.Equal(-Of<Rigidbody2D>(1).velocity.x, Anim(1).GetFloat("Speed"), 3);
 		Assert.True(Anim(1).GetBool("Grounded"));
 		Run("axis P1_Horizontal 0", "press P1_Jump", "wait 0.1");
 		Assert.True(Of<Rigidbody2D>(1).velocity.y > 0 && P(1).transform.position.y > 1);
@@ -45,6 +46,7 @@ public class MatchTests : GameTest
 		Load();
 		Of<MovementController>(1).AllowDoubleJump = allowed;
 		Rigidbody2D body = Of<Rigidbody2D>(1);
+		body.gravityScale = body.drag = 0; // only the jumps change the speed
 		Run("press P1_Jump");
 		float jump = body.velocity.y;
 		Run("press P1_Jump");
@@ -229,8 +231,36 @@ public class MatchTests : GameTest
 		Run("press P1_Jump", "wait 0.04");
 		Assert.True(Physics2D.GetIgnoreCollision(me, box));
 		Assert.False(Physics2D.GetIgnoreCollision(Of<BoxCollider2D>(2), box));
-		Run("wait 0.1");
+		Run("wait 0.2");
 		Assert.True(P(1).transform.position.y > 3);
 		Assert.False(Physics2D.GetIgnoreCollision(me, box));
+	}
+
+	[Fact]
+	public void AJumpRisesAFewUnitsLandsAndOnceMoreNearTheTop()
+	{
+		Load();
+		Run("axis P1_Horizontal 1", "wait 0.6", "axis P1_Horizontal 0", "wait 1.5");
+		Assert.True(P(1).transform.position.x > -2 && Of<Rigidbody2D>(1).velocity.x < 0.1f);
+		Run("press P1_Jump", "wait 0.4");
+		Assert.InRange(P(1).transform.position.y, 3, 5);
+		Run("wait 0.8");
+		Assert.Equal(0, P(1).transform.position.y, 2);
+		Assert.True(Anim(1).GetBool("Grounded"));
+		Run("press P1_Jump", "wait 0.5", "press P1_Jump", "wait 0.5");
+		Assert.True(P(1).transform.position.y > 5);
+		Run("wait 1.5");
+		Assert.Equal(0, P(1).transform.position.y, 2);
+	}
+
+	[Fact]
+	public void AJumpFromUnderThePlatformLandsOnItUntilThePlayerWalksOff()
+	{
+		Load();
+		Run("press P1_Jump", "wait 1.5");
+		Assert.Equal(3.2f, P(1).transform.position.y, 2);
+		Assert.True(Anim(1).GetBool("Grounded"));
+		Run("axis P1_Horizontal 1", "wait 0.5", "axis P1_Horizontal 0", "wait 1");
+		Assert.Equal(0, P(1).transform.position.y, 2);
 	}
 }

@@ -108,6 +108,7 @@ public static partial class Scenes
 		GameObject volphante = Make.Obj("Volphante");
 		volphante.AddComponent<SpriteRenderer>().sprite = Make.Sprite("Volphante");
 		Make.Ui("TouchStick", title).AddComponent<TouchStick>().target = volphante.AddComponent<MoveObject>();
+		volphante.GetComponent<Rigidbody2D>().gravityScale = 0;
 	}
 
 	/// <summary>The party game's team screen: the two teams' percentages roll for 3 s, then any pad's Start begins the match.</summary>

@@ -1,6 +1,6 @@
-// The party game's match scene, made in code as the scripts look it up: two players on the ground, a one-way
-// platform above Player1, the bullet and beam prefabs, the power-ups, the microphone, the life bars and the
-// game-over screens. Player2 is steered by the AI and by the P2_ inputs.
+// The party game's match scene, made in code as the scripts look it up: two players on the ground between two
+// walls, a one-way platform above Player1, the bullet and beam prefabs, the power-ups, the microphone, the life
+// bars and the game-over screens. Player2 is steered by the AI and by the P2_ inputs.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,6 +24,13 @@ public static partial class Scenes
 		ground.layer = MatchGroundLayer;
 		ground.transform.position = new Vector3(0, -1, 0);
 		ground.AddComponent<BoxCollider2D>().size = new Vector2(20, 1);
+		// A wall at each end of the ground keeps the players on the field.
+		foreach (float x in new[] { -10.5f, 10.5f })
+		{
+			GameObject wall = Make.Obj("Wall");
+			wall.transform.position = new Vector3(x, 4.5f, 0);
+			wall.AddComponent<BoxCollider2D>().size = new Vector2(1, 11);
+		}
 
 		// The one-way platform: a solid box on the ground layer, and below it the trigger a player jumps through.
 		GameObject platform = Make.Obj("Platform");
@@ -40,7 +47,7 @@ public static partial class Scenes
 
 		GameObject bullet = Make.Prefab("Bullet");
 		bullet.AddComponent<Bullet>().Explosion = explosion;
-		bullet.AddComponent<Rigidbody2D>();
+		bullet.AddComponent<Rigidbody2D>().gravityScale = 0;
 		bullet.With<BoxCollider2D>(c => { c.isTrigger = true; c.size = new Vector2(1, 0.3f); });
 
 		// The beam's collider starts as a thin line at the fire point; MegaShoot sets its height and grows it forward.
@@ -98,7 +105,8 @@ public static partial class Scenes
 		GameObject player = Make.Obj(name, null, "Player");
 		player.transform.position = new Vector3(x, 0, 0);
 		if (x > 0) player.transform.rotation = Quaternion.Euler(0, 180, 0);
-		player.AddComponent<Rigidbody2D>();
+		// A jump (JumpForce 1200) rises about 3.8 and lands about 1.1 s later; a let-go stick stops in about a second.
+		player.With<Rigidbody2D>(b => { b.gravityScale = 3; b.drag = 3; });
 		player.AddComponent<BoxCollider2D>();
 
 		// The fire points stand just outside the player's box, so the AI's ray doesn't meet its own player; a new

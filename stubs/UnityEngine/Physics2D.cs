@@ -1,5 +1,6 @@
-// Stand-in of the Unity engine (not Unity itself): a plain 2D physics over BoxCollider2D boxes. Bodies move by
-// their velocity; triggers report enter, stay and exit; no gravity and no solid collisions.
+// Stand-in of the Unity engine (not Unity itself): a plain 2D physics over BoxCollider2D boxes. Bodies fall by
+// gravity, slow by drag and move by their velocity; a body's solid box is set back out of other solid boxes;
+// triggers report enter, stay and exit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +14,8 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public bool isKinematic;
 		public float mass = 1;
+		public float gravityScale = 1;
+		public float drag;
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
@@ -62,6 +65,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
+		public static Vector2 gravity = new Vector2(0, -9.81f);
 		static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
@@ -82,8 +86,13 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
+			List<Collider2D> solid = Colliders(~0).Where(c => !c.isTrigger).ToList();
 			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
+			{
+				if (!body.isKinematic) body.velocity = (body.velocity + gravity * body.gravityScale * dt) / (1 + body.drag * dt);
 				body.transform.position += (Vector3)(body.velocity * dt);
+				if (!body.isKinematic) SetBack(body, solid);
+			}
 			List<Collider2D> all = Colliders(~0);
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Count; i++)
@@ -100,6 +109,23 @@ namespace UnityEngine
 				Report(a, b, before.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
 			foreach ((Collider2D a, Collider2D b) in before.Where(p => !now.Contains(p)).ToList())
 				Report(a, b, "OnTriggerExit2D");
+		}
+
+		/// <summary>Sets the body's solid boxes back out of the other solid boxes, the shortest way, and stops its motion into them.</summary>
+		static void SetBack(Rigidbody2D body, List<Collider2D> solid)
+		{
+			foreach (Collider2D mine in solid.Where(c => c.attachedRigidbody == body))
+				foreach (Collider2D other in solid.Where(c => c.attachedRigidbody != body && !ignored.Contains((mine, c))))
+				{
+					Bounds a = mine.bounds, b = other.bounds;
+					float left = b.min.x - a.max.x, right = b.max.x - a.min.x, down = b.min.y - a.max.y, up = b.max.y - a.min.y;
+					if (left >= 0 || right <= 0 || down >= 0 || up <= 0) continue;
+					Vector2 move = new Vector2(-left < right ? left : right, -down < up ? down : up);
+					if (Math.Abs(move.x) < Math.Abs(move.y)) move.y = 0; else move.x = 0;
+					body.transform.position += (Vector3)move;
+					if (move.x * body.velocity.x < 0) body.velocity.x = 0;
+					if (move.y * body.velocity.y < 0) body.velocity.y = 0;
+				}
 		}
 
 		static void Report(Collider2D a, Collider2D b, string message)
