@@ -612,7 +612,7 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
         if (listWordsRemain.Count > 0) {
             if (!isFirstRound) {
                 //Przedzial random
-                int random = UnityEngine.Random.Range(0, listWordsRemain.Count - 1);
+                int random = UnityEngine.Random.Range(0, listWordsRemain.Count);
                 // Select new word
                 currentWord = listWordsRemain[random];
                 // The index is recorded before RemoveAt so it matches the list state the replay
@@ -628,7 +628,7 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
         }
         else {
             // When the list is used up, the out file is emptied and the full list is reloaded.
-            // currentWord keeps the previous word for this round.
+            // A word is then drawn from it for this round.
             string path;
 
             if (typeOfList == "Custom")
@@ -645,6 +645,8 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
             // to the account.
             isFirstRound = false;
             Data.getCurrentAccount().settingsGame.setIsTachistoscopeFirstRound(false, Data.getCurrentUser());
+            if (listWordsRemain.Count > 0)
+                NextWord();
         }
     }
     #region Scene actions

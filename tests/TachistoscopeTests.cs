@@ -149,12 +149,23 @@ public class TachistoscopeTests : GameTest
 		Answer("x");
 		Assert.Equal(new[] { "cane", "gatto", "topo" }, seen.OrderBy(w => w));
 		Tap();
-		Assert.Empty(Strings(path));
+		Assert.Single(Strings(path));
 		Assert.Equal("False", Settings()[4]);
 		Answer("x");
 		Again("ButtonStartCustom");
 		Assert.Contains(Tap(), seen);
-		Assert.Single(Strings(path));
+		Assert.Equal(2, Strings(path).Count);
+	}
+
+	[Fact]
+	public void AListUsedUpAtASessionsEndStartsOverAndTheNextSessionFlashesAWord()
+	{
+		Lists("Frutta:mela,pera");
+		Play("ButtonStartCustom", session: 2);
+		for (int i = 0; i < 2; i++) { Tap(); Answer("x"); }
+		Again("ButtonStartCustom");
+		for (int i = 0; i < 2; i++) { Assert.Contains(Tap(), new[] { "mela", "pera" }); Answer("x"); }
+		Assert.Equal("Bravissimo, hai finito!\n Premi per conoscere il risultato", Text("Canvas/Text"));
 	}
 
 	[Theory]
