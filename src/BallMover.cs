@@ -59,6 +59,7 @@ public class BallMover : MonoBehaviour
             } else {
                 // A ball of color 8 does not bounce; it is removed at the side wall.
                 mainScript.currentBall.destroyObject();
+                destructorScript.calculateScore();
                 nextBallReady();
             }
             // Returns false so the adjusted step is still applied this frame.
@@ -72,6 +73,7 @@ public class BallMover : MonoBehaviour
 
             } else {
                 mainScript.currentBall.destroyObject();
+                destructorScript.calculateScore();
                 nextBallReady();
             }
 

@@ -204,7 +204,8 @@ public class MainGame : MonoBehaviour {
 
 	/// <summary>
 	/// Marks which of the six plain colours are on the field and returns true when no ball is
-	/// left, which is the win.
+	/// left, which is the win. With balls left but none of a plain colour (rainbows), all six are
+	/// marked, since the loops that pick a colour need one.
 	/// </summary>
 	public bool calculateRemainingColors() {
 		bool fieldEmpty = true;
@@ -219,6 +220,11 @@ public class MainGame : MonoBehaviour {
 						colorsOnField[ballList[row, column].getBallColor()] = true;
 					}
 				}
+			}
+		}
+		if(!fieldEmpty && System.Array.IndexOf(colorsOnField, true) < 0) {
+			for(int i = 0; i < 6; i++) {
+				colorsOnField[i] = true;
 			}
 		}
 		return fieldEmpty;

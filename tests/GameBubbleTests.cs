@@ -217,6 +217,41 @@ public class GameBubbleTests : GameTest
 		Assert.False(Logged("Error"));
 	}
 
+	[Fact]
+	public void WithOnlyARainbowBallLeftTheNextShotFiresAndLands()
+	{
+		Play(1, 3);
+		Field("6...00");
+		Next(0);
+		Shoot(0, -1.6f);
+		Assert.Equal("6......./.......", Grid(2));
+		// No plain colour is left, yet the game goes on, so any may come: the pickers loop until one is marked.
+		Assert.DoesNotContain(false, Game.colorsOnField);
+		Next(1);
+		Shoot(0, -1.6f);
+		Assert.Equal("6..1..../.......", Grid(2));
+		Assert.Equal(MainGame.gameStateEnum.play, Game.gameState);
+		Assert.False(Logged("Error"));
+	}
+
+	[Fact]
+	public void AnArrowScoresItsPopsWhenItLeavesAndAFieldItClearsEndsWithItsScore()
+	{
+		Play(1, 0);
+		Field("0..11...");
+		Next(8);
+		Shoot(0, -1.6f);
+		Run("wait 0.02");
+		Assert.Equal("0......./.......", Grid(2));
+		Assert.Equal("20", Text("Canvas/Score"));
+		Field("...11...");
+		Next(8);
+		Shoot(0, -1.6f);
+		Run("wait 0.02");
+		Assert.Equal("Hai vinto!", Text("Canvas/End"));
+		Assert.Equal("40", Text("Canvas/Score"));
+	}
+
 	[Theory]
 	[InlineData(1, 10, "067", false)]
 	[InlineData(2, 20, "09ab", false)]
