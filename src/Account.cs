@@ -54,6 +54,27 @@ public class Account {
 
 
     /// <summary>
+    /// The password as it is saved in login.txt and the account file: "pbkdf2:salt:hash", the salt and the
+    /// PBKDF2 (SHA-256) hash in base64, so the password itself is never written.
+    /// </summary>
+    public static string HashPassword(string pass, byte[] salt)
+    {
+        return "pbkdf2:" + Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(System.Security.Cryptography.Rfc2898DeriveBytes.Pbkdf2(pass, salt, 100000, System.Security.Cryptography.HashAlgorithmName.SHA256, 32));
+    }
+
+    /// <summary>
+    /// True when pass is the password saved as that line; a line not in the hashed form is an account
+    /// saved before, whose password was written as it is.
+    /// </summary>
+    public static bool CheckPassword(string pass, string saved)
+    {
+        string[] parts = saved.Split(':');
+        if (parts.Length == 3 && parts[0] == "pbkdf2")
+            return saved.Equals(HashPassword(pass, Convert.FromBase64String(parts[1])));
+        return saved.Equals(pass);
+    }
+
+    /// <summary>
     /// Reads "Account/&lt;user&gt;Account.txt", one field per line in a fixed order: user,
     /// password, name, sex, tutor flag, birth date. Extra lines are ignored, and fields with no
     /// line keep their current values.

@@ -20,7 +20,7 @@ public class Log
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return user.GetHashCode();
     }
 
     /// <summary>

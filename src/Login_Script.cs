@@ -54,7 +54,7 @@ public class Login_Script : MonoBehaviour
         for (int i = 0; i < list.Count; i=i+2)
         {
           
-            if(i+1 < list.Count && list[i].Equals(user) && list[i+1].Equals(pass))
+            if(i+1 < list.Count && list[i].Equals(user) && Account.CheckPassword(pass, list[i+1]))
                 trovato = true;
 
         }

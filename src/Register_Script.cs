@@ -107,6 +107,8 @@ public class Register_Script : MonoBehaviour {
 
 	private void CreateAccount(string user, string pass, string nameAndSurname, string sex, List<string> lines) {
 		string path="Account/login.txt";
+		//La password si salva solo come hash con un sale casuale
+		pass=Account.HashPassword(pass, System.Security.Cryptography.RandomNumberGenerator.GetBytes(16));
 		
 		lines.Add (user);
 		lines.Add (pass);

@@ -97,8 +97,7 @@ public class Tutor_Script : MonoBehaviour {
 
 	}
 	public void EndEditTachistoscopeSpeed() {
-		if(accountUser!=null) {
-			int tempSpeed=Int32.Parse(tachistoscopeSpeed.text);
+		if(accountUser!=null && Int32.TryParse(tachistoscopeSpeed.text, out int tempSpeed)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
@@ -108,8 +107,7 @@ public class Tutor_Script : MonoBehaviour {
 
 	public void EndEditSpeedReaderSpeed() {
 
-		if(accountUser!=null) {
-			int tempSpeed=Int32.Parse(speedReaderSpeed.text);
+		if(accountUser!=null && Int32.TryParse(speedReaderSpeed.text, out int tempSpeed)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
@@ -119,8 +117,7 @@ public class Tutor_Script : MonoBehaviour {
 	
 	public void EndEditTachistoscopeSpace() {
 
-		if(accountUser!=null) {
-			int tempSpeed=Int32.Parse(tachistoscopeSpace.text);
+		if(accountUser!=null && Int32.TryParse(tachistoscopeSpace.text, out int tempSpeed)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
@@ -129,8 +126,7 @@ public class Tutor_Script : MonoBehaviour {
 	}
 	
 	public void EndEditTachistoscopeColor() {
-		if(accountUser!=null) {
-			int tempSpeed=Int32.Parse(tachistoscopeColor.text);
+		if(accountUser!=null && Int32.TryParse(tachistoscopeColor.text, out int tempSpeed)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
@@ -140,8 +136,7 @@ public class Tutor_Script : MonoBehaviour {
 	
 	public void EndEditSession() {
 
-		if(accountUser!=null) {
-			int tempSpeed=Int32.Parse(sessionNumber.text);
+		if(accountUser!=null && Int32.TryParse(sessionNumber.text, out int tempSpeed)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
@@ -567,7 +562,7 @@ public class Tutor_Script : MonoBehaviour {
 
 	public void email_send(string path, string u)
 	{
-		MailMessage mail =new MailMessage();
+		using MailMessage mail =new MailMessage();
 		
 		SmtpClient SmtpServer=new SmtpClient(smtpHost);
 		
@@ -585,11 +580,11 @@ public class Tutor_Script : MonoBehaviour {
 
 		SmtpServer.Port=smtpPort;
 
+		SmtpServer.UseDefaultCredentials = false;
+
 		SmtpServer.Credentials=new NetworkCredential("library.stats@mail.example","YOUR_SMTP_PASSWORD") as ICredentialsByHost;
 		
 		SmtpServer.EnableSsl=true;
-
-		SmtpServer.UseDefaultCredentials = false;
 		try
 		{
 			SmtpServer.Send (mail);

@@ -47,8 +47,12 @@ public class AccountTests : GameTest
 	public void RegisterWritesTheAccountGoesToTheWizardAndRefusesTheSameUserAgain()
 	{
 		Register("mario");
-		Assert.Equal(new[] { "mario", "pw" }, File.ReadAllLines("Account/login.txt"));
-		Assert.Equal(new[] { "mario", "pw", "Mario Rossi", "Male", "False" }, File.ReadAllLines("Account/marioAccount.txt").Take(5));
+		// the password is saved only as a salted hash, the same line in both files
+		string[] login = File.ReadAllLines("Account/login.txt");
+		Assert.Equal(2, login.Length);
+		Assert.Equal("mario", login[0]);
+		Assert.StartsWith("pbkdf2:", login[1]);
+		Assert.Equal(new[] { "mario", login[1], "Mario Rossi", "Male", "False" }, File.ReadAllLines("Account/marioAccount.txt").Take(5));
 		Assert.StartsWith("Ciao Mario Rossi.", Text("PickEgg/CanvasSpeakPick/Text"));
 		Register("mario");
 		Assert.True(Played("RegisterWrong"));
@@ -93,6 +97,8 @@ public class AccountTests : GameTest
 		Login("mario", "nope");
 		Assert.True(Played("EnterWrong"));
 		Assert.NotNull(GameObject.Find("Login"));
+		// mario's line as saved before passwords were hashed: he still logs in
+		File.WriteAllLines("Account/login.txt", File.ReadAllLines("Account/login.txt").Take(2).Append("mario").Append("pw"));
 		Login("anna");
 		Assert.Null(GameObject.Find("Login"));
 		Assert.NotNull(GameObject.Find("PickEgg"));
