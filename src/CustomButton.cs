@@ -102,14 +102,18 @@ public class CustomButton : MonoBehaviour {
 		//CAso in cui non ci sia nulla
 		if (m_CustomLists.Count == 0) 
 		{
-			// The start button is optional; the arrows are disabled only when there are no lists
-			// and are not enabled again here.
+			// The start button is optional; the arrows are disabled when there are no lists and
+			// enabled again once there are.
 			if (m_PrincipalButton != null)
 				m_PrincipalButton.interactable = false;
 			
 			m_Left.interactable = false;
 			m_Right.interactable = false;
 		} else {
+			if (m_PrincipalButton != null)
+				m_PrincipalButton.interactable = true;
+			m_Left.interactable = true;
+			m_Right.interactable = true;
 			m_TextName.text = m_CustomLists [m_CurrentIndex].Substring (0, m_CustomLists [m_CurrentIndex].Length - (".text".Length-1));
 		}
 	}
@@ -144,6 +148,9 @@ public class CustomButton : MonoBehaviour {
 			if (m_CustomLists.Count > 0 && m_CustomLists [m_CurrentIndex].Length > ".txt".Length) {
 				m_TextName.text = m_CustomLists [m_CurrentIndex].Substring (0, m_CustomLists [m_CurrentIndex].Length - (".text".Length-1));
 			}
+			//Tolta l'ultima lista, le frecce e l'avvio si disabilitano
+			if (m_CustomLists.Count == 0)
+				RefrashList ();
 		}
 	}
 }

@@ -229,6 +229,9 @@ public class MainCameraSpeedReader_Script : MonoBehaviour
 	//Input risposta
 	public void ButttonAnswerClick(int n)
 	{
+		//Una risposta già data non si conta di nuovo finché i pulsanti restano a vista
+		if (isAnswer)
+			return;
 		// The correct answer is found by comparing button text, so if a distractor has the same
 		// text as the answer, it also counts as correct.
 		if (ButtonAnswer.transform.FindChild ("Answer" + n).FindChild ("Text").GetComponent<Text> ().text.Equals (

@@ -377,7 +377,7 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
     public bool FinishKeyboard() {
         InputField myInputField = InputWordBox.GetComponent<InputField>();
         if (myInputField.text.Contains('\n')) {
-            myInputField.text.Remove(myInputField.text.IndexOf('\n'), 1);
+            myInputField.text = myInputField.text.Remove(myInputField.text.IndexOf('\n'), 1);
             return true;
         }
         return false;

@@ -16,7 +16,7 @@ public class SentenceBox
     public SentenceBox(){
 	}
     public override int GetHashCode(){
-	    return base.GetHashCode();
+	    return sentence.GetHashCode();
     }
 
 	/// <summary>

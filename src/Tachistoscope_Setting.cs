@@ -277,7 +277,7 @@ public class Tachistoscope_Setting : MonoBehaviour
 		{
 			//rimuovo il carattere a capo
 
-			variable.text.Remove(variable.text.IndexOf('\n'), 1);
+			variable.text = variable.text.Remove(variable.text.IndexOf('\n'), 1);
 
 			return true;
 		}

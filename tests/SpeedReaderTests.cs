@@ -66,7 +66,8 @@ public class SpeedReaderTests : GameTest
 		Open(40);
 		ToQuestion();
 		int r = RightPlace();
-		Run("call MainCamera ButttonAnswerClick " + r);
+		// a second tap while the answer is still shown is not counted again
+		Run("call MainCamera ButttonAnswerClick " + r, "call MainCamera ButttonAnswerClick " + r);
 		Assert.Equal("AnswerRight", Sprite(r));
 		Assert.Equal(new[] { "1", "1" }, Lines("StatisticGeneralAccount").Take(2));
 		Assert.Equal("20", Lines("MyMonster")[2]);

@@ -222,9 +222,16 @@ public class TachistoscopeTests : GameTest
 		Assert.False(File.Exists("Account/CustomLists/Frutta.txt"));
 		Assert.Equal(new[] { "Animali.txt" }, File.ReadAllLines(Names));
 		Assert.Equal("Animali", Text("Canvas/Start/Custom/TextName"));
-		Run("call Canvas/Start/Custom RemoveList", "load TachistoscopePlay", "wait 0.1");
+		Run("call Canvas/Start/Custom RemoveList");
+		Assert.All(new[] { "Left", "Right", "ButtonStartCustom" }, b => Assert.False(Host.Find("Canvas/Start/Custom/" + b).GetComponent<Button>().interactable));
+		Run("load TachistoscopePlay", "wait 0.1");
 		Assert.Empty(Directory.GetFiles("Account/CustomLists").Where(f => !f.EndsWith("NameOfListTachistoscope.txt")));
 		Assert.All(new[] { "Left", "Right", "ButtonStartCustom" }, b => Assert.False(Host.Find("Canvas/Start/Custom/" + b).GetComponent<Button>().interactable));
+		// lists made meanwhile come with a refresh, and the arrows and start work again
+		Lists("Colori:rosso,blu");
+		Run("call Canvas/Start/Custom RefrashList");
+		Assert.Equal("Colori", Text("Canvas/Start/Custom/TextName"));
+		Assert.All(new[] { "Left", "Right", "ButtonStartCustom" }, b => Assert.True(Host.Find("Canvas/Start/Custom/" + b).GetComponent<Button>().interactable));
 	}
 
 	[Fact]
