@@ -462,7 +462,7 @@ public class BallShooter : MonoBehaviour {
 
 						if(arrowTypeParameter) {
 							quadraticParameter = 1f;
-							linearParameter = -2 * referencePositionX;
+							linearParameter = -2 * referencePositionY;
 							quadraticConstant = referencePositionX * referencePositionX + referencePositionY * referencePositionY - mainScript.ballDiameter * mainScript.ballDiameter / 4f;
 						} else {
 							quadraticParameter = 1f + coeff * coeff;
@@ -481,9 +481,8 @@ public class BallShooter : MonoBehaviour {
 								// length unchanged.
 								if(row != mainScript.numberOfRows-1) {
 									line1_y = mainScript.ballList[row+1,0].getAnchorPosition().y;
-									// On the vertical case coeff is 0, so this division gives
-									// infinity.
-									line1_x = line1_y / coeff;
+									// On the vertical case coeff is 0 and the line stays at x 0.
+									line1_x = arrowTypeParameter ? 0 : line1_y / coeff;
 									setLineLength(false, line1_x, line1_y);
 									line3.SetActive(false);
 								}

@@ -278,6 +278,10 @@ public class Hero_Script : MonoBehaviour {
     //Abilita in base al livello del mostriciatolo la visualizzazione dei poteri 
     public void EnabledPower(int lvl)
     {
+        //Spegne prima le icone dei poteri d'un livello o d'un mostriciatolo di prima
+        foreach (Transform child in this.transform)
+            if (child.name.StartsWith("Power"))
+                child.GetComponent<Image>().enabled = false;
         if (lvl < 3)
         {
             this.transform.FindChild("Power1Off").GetComponent<Image>().enabled = true;

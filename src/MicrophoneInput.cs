@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Reads microphone loudness through a muted looping AudioSource.
@@ -38,16 +39,16 @@ public class MicrophoneInput : MonoBehaviour
     }
     
 	// Use this for initialization
-	void Start () 
+	IEnumerator Start () 
 	{
         // A null device means the default microphone: a looping 10-second buffer at 44100 Hz.
         GetComponent<AudioSource>().clip = Microphone.Start(null, true, 10, 44100);
         GetComponent<AudioSource>().loop = true; // Set the AudioClip to loop
         GetComponent<AudioSource>().mute = true; // Mute the sound, we don't want the player to hear it
 
-        // This busy-waits and blocks the main thread until the microphone has written its first
-        // sample.
-        while(!(Microphone.GetPosition(null) > 0)){} // Wait until the recording has started
+        // This waits a frame at a time, not blocking the main thread, until the microphone has
+        // written its first sample; with no device it waits on and nothing is played.
+        while(!(Microphone.GetPosition(null) > 0)){ yield return null; } // Wait until the recording has started
 
         GetComponent<AudioSource>().Play();
     }	

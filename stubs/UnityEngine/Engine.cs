@@ -16,6 +16,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Pending> invokes = new List<Pending>();
 		static readonly List<Pending> destroys = new List<Pending>();
+		static readonly List<(Behaviour owner, IEnumerator routine)> coroutines = new List<(Behaviour, IEnumerator)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static int building;
 
@@ -28,7 +29,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
-			objects.Clear(); invokes.Clear(); destroys.Clear();
+			objects.Clear(); invokes.Clear(); destroys.Clear(); coroutines.Clear();
 			Time.time = 0; Time.deltaTime = 0; QuitRequested = false;
 			Input.Reset(); Physics2D.Reset(); SceneManager.Reset(); Microphone.level = 0;
 		}
@@ -45,16 +46,21 @@ namespace UnityEngine
 			if (building == 0) foreach (GameObject go in objects.ToList()) Awaken(go);
 		}
 
-		/// <summary>One frame: Start, FixedUpdate, physics, Update, Invokes, then Destroys and any scene load.</summary>
+		/// <summary>One frame: Start, FixedUpdate, physics, Update, coroutines, Invokes, then Destroys and any scene load.</summary>
 		public static void Step()
 		{
 			Time.deltaTime = FrameLength;
 			Time.time += FrameLength;
 			foreach (Behaviour b in Behaviours())
-				if (!b.started && IsRunning(b)) { b.started = true; Call(b, "Start"); }
+				if (!b.started && IsRunning(b)) { b.started = true; Resume(b, Call(b, "Start") as IEnumerator); }
 			foreach (Behaviour b in Behaviours()) if (b.started && IsRunning(b)) Call(b, "FixedUpdate");
 			Physics2D.Step(FrameLength);
 			foreach (Behaviour b in Behaviours()) if (b.started && IsRunning(b)) Call(b, "Update");
+			foreach (var c in coroutines.ToList())
+			{
+				coroutines.Remove(c);
+				if (c.owner && c.owner.gameObject.activeInHierarchy) Resume(c.owner, c.routine);
+			}
 			foreach (Pending p in invokes.Where(p => p.due <= Time.time + 1e-5f).ToList())
 			{
 				invokes.Remove(p);
@@ -67,6 +73,13 @@ namespace UnityEngine
 			}
 			SceneManager.LoadPending();
 			Input.EndFrame();
+		}
+
+		/// <summary>As in Unity, a Start written as a coroutine runs to its first yield at once, then on from there
+		/// once a frame after Update, until it ends or its object goes.</summary>
+		static void Resume(Behaviour owner, IEnumerator routine)
+		{
+			if (routine != null && routine.MoveNext()) coroutines.Add((owner, routine));
 		}
 
 		static List<Behaviour> Behaviours()
@@ -181,15 +194,16 @@ namespace UnityEngine
 			return methods[(type, name + args)] = found;
 		}
 
-		/// <summary>Calls a message by name, whatever its access; a message the object doesn't have is skipped.</summary>
-		internal static void Call(Object target, string name, object arg = null)
+		/// <summary>Calls a message by name, whatever its access, and gives back what it returns; a message the object doesn't have is skipped.</summary>
+		internal static object Call(Object target, string name, object arg = null)
 		{
 			MethodInfo m = Method(target.GetType(), name, 1);
 			if (m == null || arg == null && m.GetParameters()[0].ParameterType.IsValueType) m = Method(target.GetType(), name, 0) ?? m;
-			if (m == null) return;
+			if (m == null) return null;
 			// As in Unity, an exception in a script is logged and the frame goes on.
-			try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+			try { return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
 			catch (TargetInvocationException e) { Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + target.GetType().Name + "." + name + ")"); }
+			return null;
 		}
 
 		// ---- Instantiate ----
