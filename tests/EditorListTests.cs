@@ -1,4 +1,4 @@
-// The custom word lists' editor (issue 16): the EditorList scene opened from the login, the lists it saves for the
+// The custom word lists' editor: the EditorList scene opened from the login, the lists it saves for the
 // tachistoscope, and what it refuses.
 using System.IO;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// The tachistoscope (issue 7): TachistoscopePlay's rounds and adaptation, the custom word lists, and SettingTuning.
+// The tachistoscope: TachistoscopePlay's rounds and adaptation, the custom word lists, and SettingTuning.
 using System;
 using System.Collections.Generic;
 using System.IO;
