@@ -313,8 +313,6 @@ public class MainCameraSpeedReader_Script : MonoBehaviour
 	{
 		//path del files che contiente i numeri delle frasi bersaglio gia mostrate
 		string path = "Account/" + currentUser + "SpeedReaderListOut.txt";
-		//Lista di stringhe
-		List<string> lines = new List<string>();
 		//Non esiste il file
 		if (!UnifiedIO.File.Exists(path))
 		{
@@ -324,7 +322,7 @@ public class MainCameraSpeedReader_Script : MonoBehaviour
 
 	
 		//Leggo le righe del file
-		lines = UnifiedIO.File.ReadLines(path).ToList();
+		List<string> lines = UnifiedIO.File.ReadLines(path).ToList();
 		//Riempito il cassetto delle frasi ancora da mostrare
 		for (int i = 0; i < listAllSentences.Count; i++)
 		{

@@ -502,7 +502,7 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
         }
     }
 
-    private void FillListWords(string n) {
+    private void FillListWords(string listName) {
         //Generate list words
         listAllWords = new List<string>();
         listWordsRemain = new List<string>();
@@ -516,7 +516,7 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
         RemuveWordOut();
         // Difficult mode skips the first 380 words, but only when nothing has been removed yet.
         // The list must hold at least 380 words for the removal to succeed.
-        if (n.Equals("Difficult") && listAllWords.Count == listWordsRemain.Count) {
+        if (listName.Equals("Difficult") && listAllWords.Count == listWordsRemain.Count) {
             // Writing "0" 380 times means that on a later load the replay removes index 0 380
             // times, which reproduces the same cut.
             WriteWordOutRange(0, 380);
@@ -555,10 +555,10 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
 
             while (s != null) {
                 try {
-                    int a = int.Parse(s);
+                    int index = int.Parse(s);
                     // An entry that is not a number, or is out of range, is skipped silently, and
                     // the replay carries on with the next one.
-                    listWordsRemain.RemoveAt(a);
+                    listWordsRemain.RemoveAt(index);
                 }
                 catch (Exception) {
                 }
@@ -820,24 +820,24 @@ public class MainCameraTachistoscope_Script : MonoBehaviour {
     }
 
     private void GenerateFeedback() {
-        GameObject temp = (GameObject)Instantiate(FeedbackScreen, new Vector3(0, 0, 0), Quaternion.identity);
+        GameObject feedback = (GameObject)Instantiate(FeedbackScreen, new Vector3(0, 0, 0), Quaternion.identity);
         // One star at 30% correct or less, three at 90% or more, two in between. For 40 answers,
         // 12 or fewer correct gives one star, 36 or more gives three.
         if (countCorrectWord * 10 <= (countCorrectWord + countErrorWord) * 3) {
-            temp.GetComponent<FeedbackScreen_Script>().SetCommentText("Quasi");
-            temp.GetComponent<FeedbackScreen_Script>().ActiveStar(1);
+            feedback.GetComponent<FeedbackScreen_Script>().SetCommentText("Quasi");
+            feedback.GetComponent<FeedbackScreen_Script>().ActiveStar(1);
         }
         else {
             if (countCorrectWord * 10 >= (countCorrectWord + countErrorWord) * 9) {
-                temp.GetComponent<FeedbackScreen_Script>().SetCommentText("Grande");
-                temp.GetComponent<FeedbackScreen_Script>().ActiveStar(3);
+                feedback.GetComponent<FeedbackScreen_Script>().SetCommentText("Grande");
+                feedback.GetComponent<FeedbackScreen_Script>().ActiveStar(3);
             }
             else {
-                temp.GetComponent<FeedbackScreen_Script>().SetCommentText("Bravo");
-                temp.GetComponent<FeedbackScreen_Script>().ActiveStar(2);
+                feedback.GetComponent<FeedbackScreen_Script>().SetCommentText("Bravo");
+                feedback.GetComponent<FeedbackScreen_Script>().ActiveStar(2);
             }
         }
-        temp.GetComponent<FeedbackScreen_Script>().SetRightWrongAnswersText(countCorrectWord, countErrorWord);
+        feedback.GetComponent<FeedbackScreen_Script>().SetRightWrongAnswersText(countCorrectWord, countErrorWord);
     }
 
     private void DisabledParticle() {

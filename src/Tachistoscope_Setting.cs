@@ -209,8 +209,8 @@ public class Tachistoscope_Setting : MonoBehaviour
 	public void change() 
 	{ 
 		sessione = int.Parse(inputNSession.GetComponent<InputField>().text);
-		speed = float.Parse(inputNSpeed.GetComponent<InputField>().text) / (float)1000;
-		speed2 = float.Parse(inputNSpeed2.GetComponent<InputField>().text) / (float)1000;
+		speed = float.Parse(inputNSpeed.GetComponent<InputField>().text) / 1000f;
+		speed2 = float.Parse(inputNSpeed2.GetComponent<InputField>().text) / 1000f;
 		nSpace = int.Parse(inputNSpace.GetComponent<InputField>().text);
 		sizeFontSpace = int.Parse(inputFont.GetComponent<InputField>().text);
 		colorText = inputColor.GetComponent<InputField>().text;
@@ -269,15 +269,15 @@ public class Tachistoscope_Setting : MonoBehaviour
 	public bool FinishKeyboard()
 	{
 
-		InputField variable = InputWordBox.GetComponent<InputField>();
+		InputField inputField = InputWordBox.GetComponent<InputField>();
 
 		//definisco a capo con '\n'
 		//se c'è '\n'
-		if (variable.text.Contains('\n'))
+		if (inputField.text.Contains('\n'))
 		{
 			//rimuovo il carattere a capo
 
-			variable.text = variable.text.Remove(variable.text.IndexOf('\n'), 1);
+			inputField.text = inputField.text.Remove(inputField.text.IndexOf('\n'), 1);
 
 			return true;
 		}
@@ -307,20 +307,20 @@ public class Tachistoscope_Setting : MonoBehaviour
 	/// <summary>
 	/// Any name other than the three listed falls back to the LessicoElementare list.
 	/// </summary>
-	void FillListWords(string n)
+	void FillListWords(string listName)
 	{
 		listAllWords = new List<string>();
 
 
-		if (n.Equals("Bisillabe"))
+		if (listName.Equals("Bisillabe"))
 		{
 			LoadFile("BisillabeTachistoscopeList");
 		}
-		else if (n.Equals("Trisillabe"))
+		else if (listName.Equals("Trisillabe"))
 		{
 			LoadFile("TrisillabeTachistoscopeList");
 		}
-		else if (n.Equals("PrimoVocabolario"))
+		else if (listName.Equals("PrimoVocabolario"))
 		{
 			LoadFile("PrimoVocabolarioTachistoscopeList");
 		}
