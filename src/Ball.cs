@@ -121,10 +121,10 @@ public class Ball
     }
 
 
-    public void setAnimator(RuntimeAnimatorController c)
+    public void setAnimator(RuntimeAnimatorController controller)
     {
 
-        ballObject.GetComponent<Animator>().runtimeAnimatorController = c;
+        ballObject.GetComponent<Animator>().runtimeAnimatorController = controller;
     }
 
     public void playAnimation()

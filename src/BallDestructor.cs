@@ -441,8 +441,8 @@ public class BallDestructor : MonoBehaviour {
         int i2;
         List<Tuple> ballsAround = findAdjacent(i, j);
         int randColor;
-        Sprite t = null;
-        RuntimeAnimatorController v = null;
+        Sprite sprite = null;
+        RuntimeAnimatorController controller = null;
 
         do
         {
@@ -453,33 +453,33 @@ public class BallDestructor : MonoBehaviour {
         switch (randColor)
         {
             case 0:
-                v = mainScript.redController;
-                t = mainScript.redBall;
+                controller = mainScript.redController;
+                sprite = mainScript.redBall;
                 break;
 
             case 1:
-                v = mainScript.blueController;
-                t = mainScript.blueBall;
+                controller = mainScript.blueController;
+                sprite = mainScript.blueBall;
                 break;
 
             case 2:
-                v = mainScript.yellowController;
-                t = mainScript.yellowBall;
+                controller = mainScript.yellowController;
+                sprite = mainScript.yellowBall;
                 break;
 
             case 3:
-                v = mainScript.pinkController;
-                t = mainScript.pinkBall;
+                controller = mainScript.pinkController;
+                sprite = mainScript.pinkBall;
                 break;
 
             case 4:
-                v = mainScript.greenController;
-                t = mainScript.greenBall;
+                controller = mainScript.greenController;
+                sprite = mainScript.greenBall;
                 break;
 
             case 5:
-                v = mainScript.purpleController;
-                t = mainScript.purpleBall;
+                controller = mainScript.purpleController;
+                sprite = mainScript.purpleBall;
                 break;
 
             default:
@@ -487,8 +487,8 @@ public class BallDestructor : MonoBehaviour {
         }
 
         mainScript.ballList[i, j].setBallColor(randColor);
-        mainScript.ballList[i, j].setSprite(t);
-        mainScript.ballList[i, j].setAnimator(v);
+        mainScript.ballList[i, j].setSprite(sprite);
+        mainScript.ballList[i, j].setAnimator(controller);
 
         for (i2 = 0; i2 < ballsAround.Count; i2++)
         {
@@ -497,8 +497,8 @@ public class BallDestructor : MonoBehaviour {
             {
 
                 mainScript.ballList[ballsAround[i2].x, ballsAround[i2].y].setBallColor(randColor);
-                mainScript.ballList[ballsAround[i2].x, ballsAround[i2].y].setAnimator(v);
-                mainScript.ballList[ballsAround[i2].x, ballsAround[i2].y].setSprite(t);
+                mainScript.ballList[ballsAround[i2].x, ballsAround[i2].y].setAnimator(controller);
+                mainScript.ballList[ballsAround[i2].x, ballsAround[i2].y].setSprite(sprite);
 
             }
 
@@ -509,11 +509,11 @@ public class BallDestructor : MonoBehaviour {
     /// <summary>
     /// Counts one ball, then drops anything left disconnected.
     /// </summary>
-    public void destroyBallAtPosition(int posX, int posY)
+    public void destroyBallAtPosition(int row, int column)
     {
 
         totalBallsDestroyed++;
-        mainScript.ballList[posX, posY].destroyObject();
+        mainScript.ballList[row, column].destroyObject();
         calculateCollapses();
 
     }

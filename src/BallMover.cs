@@ -42,7 +42,7 @@ public class BallMover : MonoBehaviour
 
         // Abs on both sides treats the field as symmetric about x = 0.
         if (Mathf.Abs(posX + speedX) > Mathf.Abs(wallCoordinates)) {
-            if (mainScript.currentBall.getBallColor() != 8) {
+            if (mainScript.currentBall.getBallColor() != (int) MainGame.ballColors.arrow) {
                 float overShot = Mathf.Abs(posX + speedX) - Mathf.Abs(wallCoordinates);
 
                 if (posX > 0) {
@@ -68,7 +68,7 @@ public class BallMover : MonoBehaviour
 
 
         if (posY + speedY > ceilingCoordinates) {
-            if (mainScript.currentBall.getBallColor() != 8) {
+            if (mainScript.currentBall.getBallColor() != (int) MainGame.ballColors.arrow) {
                 snapToCeiling(posX + speedX);
 
             } else {
@@ -94,7 +94,7 @@ public class BallMover : MonoBehaviour
                     float distance = Vector2.Distance(new Vector2(tempX, tempY), mainScript.ballList[row, column].getAnchorPosition());
 
                     if (distance < mainScript.ballDiameter) {
-                        if (mainScript.currentBall.getBallColor() != 8) {
+                        if (mainScript.currentBall.getBallColor() != (int) MainGame.ballColors.arrow) {
                             snapToClosestAnchor(tempX, tempY, row, column);
                             return true;
                             
@@ -206,7 +206,7 @@ public class BallMover : MonoBehaviour
                     missCounter ++;
                     // The count carries across shots and resets only when a row is added during
                     // play.
-                    if ( (missCounter >= mainScript.maxMisses) && ((int) mainScript.gameState == (int) MainGame.gameStateEnum.play)) {
+                    if ( (missCounter >= mainScript.maxMisses) && (mainScript.gameState == MainGame.gameStateEnum.play)) {
                         missCounter = 0;
                         mainScript.addRow();
                     }

@@ -100,7 +100,7 @@ public class BallShooter : MonoBehaviour {
 		if(mainScript.gameState == MainGame.gameStateEnum.play) {
 
 			// Colour 10 is treated as the spread ball: it fires three balls instead of one.
-			if(mainScript.futureBall.getBallColor() != 10) {
+			if(mainScript.futureBall.getBallColor() != (int)MainGame.ballColors.shotgun) {
 				// The angle points from the release point back through the launch zone, so
 				// dragging down and left aims up and right.
 				mainScript.shootAngle = Mathf.Atan2((startClickArea.transform.position.y - endClickMousePosition.y), (startClickArea.transform.position.x - endClickMousePosition.x));
@@ -115,8 +115,8 @@ public class BallShooter : MonoBehaviour {
 				mainScript.shotgunShootAngles[2] = mainScript.shotgunShootAngles[0] - 0.5f;
 
 				mainScript.shotgunBallList[0] = mainScript.futureBall;
-				mainScript.shotgunBallList[1] = createBall(10, startClickArea.transform.position.x, startClickArea.transform.position.y, false);
-				mainScript.shotgunBallList[2] = createBall(10, startClickArea.transform.position.x, startClickArea.transform.position.y, false);
+				mainScript.shotgunBallList[1] = createBall((int)MainGame.ballColors.shotgun, startClickArea.transform.position.x, startClickArea.transform.position.y, false);
+				mainScript.shotgunBallList[2] = createBall((int)MainGame.ballColors.shotgun, startClickArea.transform.position.x, startClickArea.transform.position.y, false);
 
 				mainScript.currentBall = mainScript.shotgunBallList[0];
 			}
@@ -145,37 +145,37 @@ public class BallShooter : MonoBehaviour {
 			case (int)MainGame.ballColors.red: //red
 			newPrefab = GameObject.Instantiate(mainScript.ballPrefab, new Vector3(posX,posY,0), Quaternion.identity) as GameObject;
 			newPrefab.GetComponent<SpriteRenderer>().sprite = mainScript.redBall;
-			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.redController as RuntimeAnimatorController;
+			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.redController;
 			newPrefab.GetComponent<Animator>().enabled = true;
 			break;
 			case (int)MainGame.ballColors.blue: //blue
 			newPrefab = GameObject.Instantiate(mainScript.ballPrefab, new Vector3(posX,posY,0), Quaternion.identity) as GameObject;
 			newPrefab.GetComponent<SpriteRenderer>().sprite = mainScript.blueBall;
-			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.blueController as RuntimeAnimatorController;
+			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.blueController;
 			newPrefab.GetComponent<Animator>().enabled = true;
 			break;
 			case (int)MainGame.ballColors.yellow: //yellow
 			newPrefab = GameObject.Instantiate(mainScript.ballPrefab, new Vector3(posX,posY,0), Quaternion.identity) as GameObject;
 			newPrefab.GetComponent<SpriteRenderer>().sprite = mainScript.yellowBall;
-			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.yellowController as RuntimeAnimatorController;
+			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.yellowController;
 			newPrefab.GetComponent<Animator>().enabled = true;
 			break;
 			case (int)MainGame.ballColors.pink: //pink
 			newPrefab = GameObject.Instantiate(mainScript.ballPrefab, new Vector3(posX,posY,0), Quaternion.identity) as GameObject;
 			newPrefab.GetComponent<SpriteRenderer>().sprite = mainScript.pinkBall;
-			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.pinkController as RuntimeAnimatorController;
+			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.pinkController;
 			newPrefab.GetComponent<Animator>().enabled = true;
 			break;
 			case (int)MainGame.ballColors.green: //green
 			newPrefab = GameObject.Instantiate(mainScript.ballPrefab, new Vector3(posX,posY,0), Quaternion.identity) as GameObject;
 			newPrefab.GetComponent<SpriteRenderer>().sprite = mainScript.greenBall;
-			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.greenController as RuntimeAnimatorController;
+			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.greenController;
 			newPrefab.GetComponent<Animator>().enabled = true;
 			break;
 			case (int)MainGame.ballColors.purple: //purple
 			newPrefab = GameObject.Instantiate(mainScript.ballPrefab, new Vector3(posX,posY,0), Quaternion.identity) as GameObject;
 			newPrefab.GetComponent<SpriteRenderer>().sprite = mainScript.purpleBall;
-			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.purpleController as RuntimeAnimatorController;
+			newPrefab.GetComponent<Animator>().runtimeAnimatorController = mainScript.purpleController;
 			newPrefab.GetComponent<Animator>().enabled = true;
 			break;
 			case (int)MainGame.ballColors.rainbow: //rainbow
@@ -210,12 +210,10 @@ public class BallShooter : MonoBehaviour {
 
 		// Anchored balls also record their grid position.
 		if(anchored) {
-			Ball newBall = new Ball(ballColor, newPrefab, posX, posY);
-			return newBall;
+			return new Ball(ballColor, newPrefab, posX, posY);
 		}
 		else {
-			Ball newBall = new Ball(ballColor, newPrefab);
-			return newBall;
+			return new Ball(ballColor, newPrefab);
 		}
 
 	}
@@ -226,8 +224,7 @@ public class BallShooter : MonoBehaviour {
 	void shiftBalls() {
 		mainScript.futureBall = mainScript.futureBall2;
 		mainScript.futureBall.moveObjectToCoordinates(startClickArea.transform.position.x, startClickArea.transform.position.y);
-		int random = getRandomBallNumber();
-		mainScript.futureBall2 = createBall(random, spawnFutureArea.position.x, spawnFutureArea.position.y, false);
+		mainScript.futureBall2 = createBall(getRandomBallNumber(), spawnFutureArea.position.x, spawnFutureArea.position.y, false);
 	}
 
 	/// <summary>
@@ -430,18 +427,18 @@ public class BallShooter : MonoBehaviour {
 		float referencePositionX;
 		float referencePositionY;
 
-		bool arrowTypeParameter;
+		bool verticalAim;
 		// An exactly vertical aim would make tan blow up, so x is solved directly in that case.
 		if(arrowAngle == Mathf.PI/2) {
 			coeff = 0;
-			arrowTypeParameter = true;
+			verticalAim = true;
 		} else {
 			if(bouncy) {
 				coeff = Mathf.Tan(Mathf.PI - arrowAngle);
-                arrowTypeParameter = false;
+                verticalAim = false;
 			} else {
 				coeff = Mathf.Tan(arrowAngle);
-                arrowTypeParameter = false;
+                verticalAim = false;
 			}
 		}
 
@@ -460,7 +457,7 @@ public class BallShooter : MonoBehaviour {
 							referencePositionY = mainScript.ballList[row,col].getAnchorPosition().y - line1_y;
 						}
 
-						if(arrowTypeParameter) {
+						if(verticalAim) {
 							quadraticParameter = 1f;
 							linearParameter = -2 * referencePositionY;
 							quadraticConstant = referencePositionX * referencePositionX + referencePositionY * referencePositionY - mainScript.ballDiameter * mainScript.ballDiameter / 4f;
@@ -482,7 +479,7 @@ public class BallShooter : MonoBehaviour {
 								if(row != mainScript.numberOfRows-1) {
 									line1_y = mainScript.ballList[row+1,0].getAnchorPosition().y;
 									// On the vertical case coeff is 0 and the line stays at x 0.
-									line1_x = arrowTypeParameter ? 0 : line1_y / coeff;
+									line1_x = verticalAim ? 0 : line1_y / coeff;
 									setLineLength(false, line1_x, line1_y);
 									line3.SetActive(false);
 								}

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 public class MeatBalls_Script : MonoBehaviour {
 
-    float f = 0;
+    float elapsedTime = 0;
     // Use this for initialization
     void Start () {
         if (!Directory.Exists("Account"))
@@ -17,10 +17,10 @@ public class MeatBalls_Script : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (f > 3)
+        if (elapsedTime > 3)
         {
             SceneManager.LoadScene("MainMenu");
         }
-        f =f +  Time.deltaTime;
+        elapsedTime =elapsedTime +  Time.deltaTime;
 	}
 }
