@@ -239,8 +239,8 @@ public class MegaShoot : MonoBehaviour
                     // that, so only the far end extends: at speed 5 and 0.02 s, width +0.1 and
                     // offset +0.05.
                     float beamIncrement = BeamSpeed * Time.deltaTime;
-                    float vec2Speed = collider.size.x + beamIncrement;
-                    collider.size = new Vector2( vec2Speed, collider.size.y );
+                    float beamWidth = collider.size.x + beamIncrement;
+                    collider.size = new Vector2( beamWidth, collider.size.y );
                     collider.offset = new Vector2( collider.offset.x + ( beamIncrement / 2.0f ), collider.offset.y );
                 }
             }

@@ -64,16 +64,16 @@ public class MicrophoneInput : MonoBehaviour
     {
         float[] data = new float[256];
 
-        float a = 0;
+        float sum = 0;
 
         // Muting still leaves the output data readable, so the level is sampled from channel 0.
         GetComponent<AudioSource>().GetOutputData(data, 0);
 
         foreach (float s in data)
         {
-            a += Mathf.Abs(s);
+            sum += Mathf.Abs(s);
         }
 
-        return a / 256;
+        return sum / 256;
     }
 }

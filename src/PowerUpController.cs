@@ -57,7 +57,7 @@ public class PowerUpController : MonoBehaviour {
             if (_TimeToWait < 0.0f)
             {
                 int random = Random.Range(0, _PowerUpSpawners.Length);
-                GameObject _currentSpawner = (GameObject)_PowerUpSpawners[random];
+                GameObject _currentSpawner = _PowerUpSpawners[random];
 
                 // If the game is over nothing spawns, but a new wait is still drawn below.
                 if (_currentSpawner != null && Singleton<GameManager>.Instance.GameOver == false)

@@ -13,7 +13,7 @@ public static class SfxPlayer
         sfxPlayer = (SfxPlayerHelper)Object.FindObjectOfType(typeof(SfxPlayerHelper));
         if (sfxPlayer == null)
         {
-            sfxPlayer = new GameObject("SfxPlayer").AddComponent<SfxPlayerHelper>() as SfxPlayerHelper;
+            sfxPlayer = new GameObject("SfxPlayer").AddComponent<SfxPlayerHelper>();
         }
         Debug.Log("SfxPlayer: Initialized");
     }

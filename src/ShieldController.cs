@@ -8,10 +8,10 @@ public class ShieldController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // The shield is a child particle system found by name; if missing, nothing is shown.
-        Transform _shield = transform.FindChild("ScudoPotere");
-        if (_shield != null)
+        Transform shieldTransform = transform.FindChild("ScudoPotere");
+        if (shieldTransform != null)
         {
-            _Shield = (ParticleSystem)_shield.GetComponent(typeof(ParticleSystem));
+            _Shield = (ParticleSystem)shieldTransform.GetComponent(typeof(ParticleSystem));
         }
 	    
         _MegaShoot = (MegaShoot)GetComponent(typeof(MegaShoot));

@@ -6,19 +6,19 @@ using UnityEngine;
 public class Channel
 {
     public bool isActive = false;
-	public float[] _data = new float[1024];
+	public float[] _data = new float[Graph.MAX_HISTORY];
     public Color _color = Color.white;
 
-	public Channel(Color _C)
+	public Channel(Color color)
 	{
-		_color = _C;
+		_color = color;
 	}
 
 	public void Feed( float val )
 	{
 		// Shifts every sample one slot older, dropping the last of the 1024, so each feed costs
 		// 1023 copies.
-		for (int i=1023; i >= 1; --i)
+		for (int i=Graph.MAX_HISTORY-1; i >= 1; --i)
 		{
 		    _data[i] = _data[i-1];
 		}
