@@ -84,8 +84,7 @@ public class Account {
         try
         {
             string path = "Account/" + user + "Account.txt";
-            List<string> lines = new List<string>();
-            lines = UnifiedIO.File.ReadLines(path).ToList();
+            List<string> lines = UnifiedIO.File.ReadLines(path).ToList();
             int count = 0;
 
             foreach (string line in lines)

@@ -65,7 +65,7 @@ public class Hero_Script : MonoBehaviour {
                     actualExp = actualExp - (1000 + (200 * lvl1));
                     lvl1 += 1;
 
-                    sliderBar.maxValue = (1000 + (200 * lvl1)); ;
+                    sliderBar.maxValue = (1000 + (200 * lvl1));
 
                     if (lvl1 == 1 || lvl1 == 5 || lvl1 == 12)
                     {
@@ -327,7 +327,7 @@ public class Hero_Script : MonoBehaviour {
         StatisticsAccount temp = new StatisticsAccount();
         temp.ReadStatistics(Data.getCurrentUser());
 
-        this.transform.FindChild("NumParGiocateNUM").GetComponent<Text>().text = (temp.getNSessionSpeadReader() + temp.getNSessionTachistoscope()).ToString() + (string.Empty);
+        this.transform.FindChild("NumParGiocateNUM").GetComponent<Text>().text = (temp.getNSessionSpeadReader() + temp.getNSessionTachistoscope()).ToString();
         this.transform.FindChild("PerParNUM").GetComponent<Text>().text= temp.getNGameWin().ToString();
         this.transform.FindChild("NumOreTotNUM").GetComponent<Text>().text = temp.getTimePlayed().ToString();
 

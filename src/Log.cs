@@ -29,9 +29,8 @@ public class Log
     /// </summary>
     public override bool Equals(object obj)
     {
-        Log Log = new Log();
-        Log = (Log)obj;
-        if (Log.user.Equals(user))
+        Log other = (Log)obj;
+        if (other.user.Equals(user))
         {
             return true;
         }

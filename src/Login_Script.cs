@@ -33,8 +33,7 @@ public class Login_Script : MonoBehaviour
     {
         //Lettura di tutti gli utenti salvati
         string userLogin = "Account/login.txt";
-        List<string> list = new List<string>();
-        list = File.ReadLines(userLogin).ToList<string>();
+        List<string> list = File.ReadLines(userLogin).ToList<string>();
 
         string user = this.transform.FindChild("InputFieldUser").FindChild("Text").GetComponent<Text>().text;
         string pass = this.transform.FindChild("InputFieldPassword").GetComponent<InputField>().text;
@@ -68,9 +67,7 @@ public class Login_Script : MonoBehaviour
             Data.ReadAccount(user);
 
             //Carica monster
-            bool tmp = Data.ReadMonster(user);
-
-            if (tmp)
+            if (Data.ReadMonster(user))
             {
 
                 Debug.Log("loggato");

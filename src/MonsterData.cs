@@ -29,8 +29,7 @@ public class MonsterData  {
         try
         {
             string path = "Account/" + user + "MyMonster.txt";
-            List<string> lines = new List<string>();
-            lines = UnifiedIO.File.ReadLines(path).ToList();
+            List<string> lines = UnifiedIO.File.ReadLines(path).ToList();
             if (lines.Count >= 4)
             {
 

@@ -60,9 +60,7 @@ public class Register_Script : MonoBehaviour {
 		if(user.Length>1 && user.IndexOfAny(System.IO.Path.GetInvalidFileNameChars())<0) {
 
 			string path="Account/login.txt";
-			List<string> lines=new List<string>();
-
-			lines=File.ReadLines(path).ToList();
+			List<string> lines=File.ReadLines(path).ToList();
 			bool userPresent=false;
 			for(int i=0; i<lines.Count;i=i+2) {
 				if(i%2==0 && lines[i].Equals(user)) {
@@ -132,9 +130,7 @@ public class Register_Script : MonoBehaviour {
 		try {
 			string path="Account/" + user + "Account.txt";
 
-			List<string> lines=new List<string>();
-			
-			lines=File.ReadLines(path).ToList();
+			List<string> lines=File.ReadLines(path).ToList();
 			
 			
 			

@@ -116,8 +116,7 @@ public class SettingsGame{
         List<string> lines = new List<string>();
 
 
-        bool exists = UnifiedIO.File.Exists(path);
-        if (exists)
+        if (UnifiedIO.File.Exists(path))
         {
 
             lines = UnifiedIO.File.ReadLines(path).ToList();

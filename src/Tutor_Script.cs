@@ -52,8 +52,7 @@ public class Tutor_Script : MonoBehaviour {
 	void LoadUser() {
 
 		string path="Account/login.txt";
-		List<string> lines=new List<string>();
-		lines=File.ReadLines(path).ToList();
+		List<string> lines=File.ReadLines(path).ToList();
 		for(int i=0; i<lines.Count; i=i+2) {
 
 			if(i+1 < lines.Count) {
@@ -72,28 +71,28 @@ public class Tutor_Script : MonoBehaviour {
 	}
 
 
-	public void SelectUser(Account a) {
+	public void SelectUser(Account account) {
 
-		accountUser=a;
+		accountUser=account;
 		accountUser.settingsGame.ReadSpeed(accountUser.user);
 
 		transform.FindChild ("User").GetComponent<Text>().text=accountUser.user;
 		transform.FindChild ("Name").GetComponent<Text>().text=accountUser.nameAndSurname;
 
-		int speed= (int)(accountUser.settingsGame.getSpeedReaderSpeed()*1000);
-		speedReaderSpeed.text=speed.ToString();
+		int value= (int)(accountUser.settingsGame.getSpeedReaderSpeed()*1000);
+		speedReaderSpeed.text=value.ToString();
 
-		speed= (int)(accountUser.settingsGame.getTachistoscopeSpeed()*1000);
-		tachistoscopeSpeed.text=speed.ToString();
+		value= (int)(accountUser.settingsGame.getTachistoscopeSpeed()*1000);
+		tachistoscopeSpeed.text=value.ToString();
 
-		speed=accountUser.settingsGame.getTachistoscopeSpace();
-		tachistoscopeSpace.text=speed.ToString();
+		value=accountUser.settingsGame.getTachistoscopeSpace();
+		tachistoscopeSpace.text=value.ToString();
 
-		speed=accountUser.settingsGame.getTachistoscopeColor();
-		tachistoscopeColor.text=speed.ToString();
+		value=accountUser.settingsGame.getTachistoscopeColor();
+		tachistoscopeColor.text=value.ToString();
 
-		speed=accountUser.settingsGame.getMatchSession();
-		sessionNumber.text=speed.ToString();
+		value=accountUser.settingsGame.getMatchSession();
+		sessionNumber.text=value.ToString();
 
 	}
 	public void EndEditTachistoscopeSpeed() {
@@ -117,30 +116,30 @@ public class Tutor_Script : MonoBehaviour {
 	
 	public void EndEditTachistoscopeSpace() {
 
-		if(accountUser!=null && Int32.TryParse(tachistoscopeSpace.text, out int tempSpeed)) {
+		if(accountUser!=null && Int32.TryParse(tachistoscopeSpace.text, out int space)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
-			s.setTachistoscopeSpace(tempSpeed,accountUser.user);
+			s.setTachistoscopeSpace(space,accountUser.user);
 		}
 	}
 	
 	public void EndEditTachistoscopeColor() {
-		if(accountUser!=null && Int32.TryParse(tachistoscopeColor.text, out int tempSpeed)) {
+		if(accountUser!=null && Int32.TryParse(tachistoscopeColor.text, out int color)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
-			s.setTachistoscopeColor(tempSpeed,accountUser.user);
+			s.setTachistoscopeColor(color,accountUser.user);
 		}
 	}
 	
 	public void EndEditSession() {
 
-		if(accountUser!=null && Int32.TryParse(sessionNumber.text, out int tempSpeed)) {
+		if(accountUser!=null && Int32.TryParse(sessionNumber.text, out int session)) {
 			
 			SettingsGame s=new SettingsGame();
 			s.ReadSpeed(accountUser.user);
-			s.setMatchSession(tempSpeed,accountUser.user);
+			s.setMatchSession(session,accountUser.user);
 		}
 	}
 
@@ -574,15 +573,15 @@ public class Tutor_Script : MonoBehaviour {
 
 		mail.Body="File excel di statistica dell'app The Library Tower. \nUtente: " +u;
 
-		Attachment a=new Attachment(Path.GetFullPath(path));
+		Attachment attachment=new Attachment(Path.GetFullPath(path));
 		
-		mail.Attachments.Add(a);
+		mail.Attachments.Add(attachment);
 
 		SmtpServer.Port=smtpPort;
 
 		SmtpServer.UseDefaultCredentials = false;
 
-		SmtpServer.Credentials=new NetworkCredential("library.stats@mail.example","YOUR_SMTP_PASSWORD") as ICredentialsByHost;
+		SmtpServer.Credentials=new NetworkCredential("library.stats@mail.example","YOUR_SMTP_PASSWORD");
 		
 		SmtpServer.EnableSsl=true;
 		try
